@@ -1,0 +1,9 @@
+public enum VehicleType {
+	MiniFJ,
+	Worminator,
+	ChampDragster,
+	RockCreeper,
+	DirtRacer,
+	Locomotrux,
+	MadBeast
+}
